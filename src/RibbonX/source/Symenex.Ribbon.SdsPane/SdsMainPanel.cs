@@ -13,7 +13,7 @@ using Application = Microsoft.Office.Interop.Word.Application;
 using ComboBox = System.Windows.Controls.ComboBox;
 using Listbox = System.Windows.Controls.ListBox;
 using UserControl = System.Windows.Forms.UserControl;
-using WFControl = System.Windows.Controls.UserControl;
+using WpfControl = System.Windows.Controls.UserControl;
 
 namespace Symenex.Ribbon
 {
@@ -26,7 +26,7 @@ namespace Symenex.Ribbon
 
         private XmlDocument _xmlDocumentData;
         private BasePain _basePane;
-        private WFControl _wpfControl;
+        private WpfControl _wpfControl;
         private UserControl _formsControl;
 
         private string _stringTabSelectedID = string.Empty;
@@ -192,7 +192,7 @@ namespace Symenex.Ribbon
 
                             var host = new ElementHost { Dock = DockStyle.Fill };
 
-                            _wpfControl = (WFControl)obj;
+                            _wpfControl = (WpfControl)obj;
 
                             foreach (string message in _pendingMessages)
                             {
