@@ -141,7 +141,7 @@ namespace Symenex.Ribbon
 
         private void SDSMainPanel_Load(object sender, EventArgs e)
         {
-            XmlNode currrentPanelNode = null;
+            XmlNode currentPanelNode = null;
 
             List<XmlNode> nodes = _xmlDocumentData != null
                 ? Helpers.GetNodes(_xmlDocumentData.DocumentElement, "Control")
@@ -152,17 +152,17 @@ namespace Symenex.Ribbon
                 XmlAttribute idAttr = nodes[i].Attributes["ID"];
                 if (idAttr != null && string.CompareOrdinal(idAttr.Value, _stringTabSelectedID) == 0)
                 {
-                    currrentPanelNode = nodes[i];
+                    currentPanelNode = nodes[i];
                     break;
                 }
             }
 
-            if (currrentPanelNode != null)
+            if (currentPanelNode != null)
             {
-                XmlAttribute assemblyAttr = currrentPanelNode.Attributes["Assembly"];
-                XmlAttribute typeAttr = currrentPanelNode.Attributes["Type"];
-                XmlAttribute shareId = currrentPanelNode.Attributes["SharedId"];
-                XmlAttribute captionAttr = currrentPanelNode.Attributes["Caption"];
+                XmlAttribute assemblyAttr = currentPanelNode.Attributes["Assembly"];
+                XmlAttribute typeAttr = currentPanelNode.Attributes["Type"];
+                XmlAttribute shareId = currentPanelNode.Attributes["SharedId"];
+                XmlAttribute captionAttr = currentPanelNode.Attributes["Caption"];
 
                 if (assemblyAttr != null && typeAttr != null )
                 {
