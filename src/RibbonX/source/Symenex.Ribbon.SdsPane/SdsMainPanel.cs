@@ -171,7 +171,7 @@ namespace Symenex.Ribbon
 
                     if (obj != null)
                     {
-                        Helpers.ControlType retType = Helpers.CheckControlType(obj);
+                        Helpers.ControlType controlType = Helpers.CheckControlType(obj);
 
                         if (shareId != null)
                         {
@@ -180,14 +180,14 @@ namespace Symenex.Ribbon
 
                         Helpers.SetObjectProperty(obj, "SharedObjects", "System.Collections.Generic.SortedList`2[System.String,System.Object]", _sharedObjects);
 
-                        if (retType == Helpers.ControlType.WindowsForms)
+                        if (controlType == Helpers.ControlType.WindowsForms)
                         {
                             _formsControl = (UserControl)obj;
                             Controls.Add(_formsControl);
                             return;
                         }
 
-                        if (retType == Helpers.ControlType.Wpf)
+                        if (controlType == Helpers.ControlType.Wpf)
                         {
 
                             var host = new ElementHost { Dock = DockStyle.Fill };
